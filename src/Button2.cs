@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Menu slot that shows settings on the home page and continue on the play page; the label follows

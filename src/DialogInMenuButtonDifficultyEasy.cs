@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Radio button that sets EASY difficulty; its check mark shows the stored difficulty every frame.
