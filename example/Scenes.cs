@@ -58,9 +58,11 @@ public static class Scenes
 		return go;
 	}
 
-	private static AudioSource sound(string name, Transform parent = null)
+	private static AudioSource sound(string name, Transform parent = null, float clipLength = 0f)
 	{
-		return make(name, parent).AddComponent<AudioSource>();
+		AudioSource source = make(name, parent).AddComponent<AudioSource>();
+		source.clipLength = clipLength;
+		return source;
 	}
 
 	public static void buildMenu()
@@ -146,7 +148,7 @@ public static class Scenes
 		make("Deep View");
 		make("Midway", null, 400f, 0f, -300f).tag = "Midway";
 		sound("Audio Periscope Turn");
-		sound("Audio Periscope Turn Click");
+		sound("Audio Periscope Turn Click", null, 0.2f);
 
 		GameObject boat = make("us_balao");
 		boat.tag = "Player";
@@ -158,7 +160,7 @@ public static class Scenes
 		submarine._depthTarget = new DepthTarget();
 		submarine._mapPosition = new Vector2(300f, -250f);
 		submarine._targetSector = new Vector2(300f, -250f);
-		make("Hide Particles Plane", boat.transform).SetActive(true);
+		make("Hide Particles Plane", boat.transform);
 
 		// Outer camera: the rig follows the boat, the parent yaws, the script's object pitches.
 		Transform follow = make("Camera Follow").transform;
@@ -171,12 +173,17 @@ public static class Scenes
 		outerCamera.gameObject.AddComponent<TOD_Camera>();
 		pitch.AddComponent<MainCamera>()._camera = outerCamera;
 
-		Transform bridgeYaw = make("Bridge Yaw", boat.transform, 0f, 1f, 0.5f).transform;
+		// The boat's model faces its local -Z, as the airplane's does; the bridge rig stands turned
+		// around on it, and the periscope looks over the bow.
+		Transform bridge = make("Bridge", boat.transform, 0f, 1f, -0.5f).transform;
+		bridge.localEulerAngles = new Vector3(0f, 180f, 0f);
+		Transform bridgeYaw = make("Bridge Yaw", bridge).transform;
 		Camera bridgeCamera = camera3D("Bridge Camera", bridgeYaw, 0f, 0f, 0f);
 		bridgeCamera.gameObject.AddComponent<BridgeCamera>()._camera = bridgeCamera;
 		submarine._gun = bridgeCamera.transform;
 
 		GameObject periscope = make("Periscope", boat.transform, 0f, 1.3f, 0f);
+		periscope.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
 		Camera periscopeCamera = camera3D("Periscope Camera", periscope.transform, 0f, 0f, 0f);
 		periscopeCamera.gameObject.AddComponent<DynamicFog>();
 		periscopeCamera.gameObject.AddComponent<TOD_Camera>();
@@ -200,7 +207,7 @@ public static class Scenes
 		shell.AddComponent<Renderer>();
 		shell.AddComponent<Rigidbody>();
 		shell.AddComponent<Collider>().radius = 0.1f;
-		shell.AddComponent<AudioSource>();
+		shell.AddComponent<AudioSource>().clipLength = 2f;
 		Bullet bullet = shell.AddComponent<Bullet>();
 		bullet._explosion = explosion;
 		bullet._waterFountain = fountain;
@@ -209,14 +216,14 @@ public static class Scenes
 		// A freighter ahead of the boat and a destroyer farther off behind the freighter.
 		ShipsManager ships = make("ShipsManager").AddComponent<ShipsManager>();
 		ships._ships = new Ship[] {
-			ship("Freighter", "Freighter", "merchant", 0f, 30f, 90f, 0.25f),
-			ship("Destroyer", "Destroyer", "warship", 20f, 90f, 270f, 0.5f)
+			ship("Freighter", "Freighter", "merchant", 0f, -30f, 90f, 0.25f),
+			ship("Destroyer", "Destroyer", "warship", -20f, -90f, 270f, 0.5f)
 		};
 
 		GameObject airplane = make("American Airplane", null, 0f, 10f, 150f);
 		airplane.AddComponent<Renderer>();
 		AmericanAirplane plane = airplane.AddComponent<AmericanAirplane>();
-		plane._flyBySound = sound("Fly By Sound", airplane.transform);
+		plane._flyBySound = sound("Fly By Sound", airplane.transform, 6f);
 		plane._engineSound = sound("Engine Sound", airplane.transform);
 
 		make("Ocean Front").AddComponent<OceanFront>();

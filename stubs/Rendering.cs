@@ -57,9 +57,20 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public bool ignoreListenerPause;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		/// <summary>The host's setting: how long the clip lasts; 0 plays until stopped.</summary>
+		public float clipLength;
+		private bool _playing;
+		private float _startTime;
+
+		public bool isPlaying { get { return _playing && (clipLength <= 0f || Time.time - _startTime < clipLength); } }
+
+		public void Play()
+		{
+			_playing = true;
+			_startTime = Time.time;
+		}
+
+		public void Stop() { _playing = false; }
 	}
 
 	public class ParticleSystem : Component
