@@ -54,6 +54,13 @@ public static class Play
 		return go.GetComponentInParent<Camera>().WorldToScreenPoint(go.transform.position);
 	}
 
+	public static void near(string name, float x, float y)
+	{
+		Vector3 p = at(name);
+		Assert.InRange(p.x, x - 0.5f, x + 0.5f);
+		Assert.InRange(p.y, y - 0.5f, y + 0.5f);
+	}
+
 	public static void tap(string name)
 	{
 		Vector3 p = at(name);
