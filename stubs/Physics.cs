@@ -25,8 +25,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public float radius = 0.5f;
-		public Vector3 center;
-		public Vector3 worldCenter { get { return transform.position + transform.rotation * center; } }
 	}
 
 	public struct ContactPoint
@@ -74,7 +72,7 @@ namespace UnityEngine
 			float nearest = float.MaxValue;
 			foreach (Collider c in Host.live<Collider>())
 			{
-				Vector3 oc = ray.origin - c.worldCenter;
+				Vector3 oc = ray.origin - c.transform.position;
 				float b = Vector3.Dot(oc, ray.direction);
 				float q = Vector3.Dot(oc, oc) - c.radius * c.radius;
 				float disc = b * b - q;

@@ -17,9 +17,9 @@ namespace UnityEngine
 		public static int height { get; set; } = 720;
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape = 27 }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Moved = 1, Stationary }
 
 	public struct Touch
 	{

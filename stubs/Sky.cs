@@ -1,7 +1,7 @@
 // Stand-in for the sky add-on and the fog add-on: their settings stay readable, nothing is drawn.
 using UnityEngine;
 
-public enum TOD_FogType { None, Color, Directional }
+public enum TOD_FogType { None, Color }
 
 public class TOD_FogParameters
 {
