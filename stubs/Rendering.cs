@@ -33,9 +33,12 @@ namespace UnityEngine
 			return transform.position + transform.rotation * l;
 		}
 
-		/// <summary>From a perspective camera through the screen point.</summary>
 		public Ray ScreenPointToRay(Vector3 position)
 		{
+			if (orthographic)
+			{
+				return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward);
+			}
 			Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
 			return new Ray(transform.position, far - transform.position);
 		}
