@@ -50,7 +50,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
 		public Transform transform { get { return collider.transform; } }
 	}
 
@@ -80,7 +79,7 @@ namespace UnityEngine
 				float t = -b - Mathf.Sqrt(disc);
 				if (t < 0f || t >= nearest) continue;
 				nearest = t;
-				hit = new RaycastHit { collider = c, distance = t, point = ray.origin + ray.direction * t };
+				hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * t };
 			}
 			return hit.collider != null;
 		}
