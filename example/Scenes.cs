@@ -79,7 +79,7 @@ public static class Scenes
 		boat.AddComponent<Renderer>();
 		Rigidbody body = boat.AddComponent<Rigidbody>();
 		body.useGravity = false;
-		body.mass = 10f;
+		body.mass = 100f;
 		body.drag = 1f;
 		body.angularDrag = 1f;
 		Transform root = make("ROOT", boat.transform).transform;

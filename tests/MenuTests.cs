@@ -160,6 +160,9 @@ public class MenuTests
 		Assert.NotEqual(tilt, boat.rotation);
 		Assert.Equal((sonar + 20f) % 360f, boat.Find("ROOT/radar").localEulerAngles.y, 0);
 		Assert.Equal(-0.01f, GameObject.Find("Foam Pivot").transform.position.y, 3);
+		Player.wait(20f);
+		Assert.InRange(Vector3.Angle(boat.rotation * Vector3.up, Vector3.up), 0f, 10f);
+		Assert.InRange(Vector3.Distance(before, boat.position), 0f, 0.5f);
 
 		AudioSource music = Play.find<AudioSource>("Music");
 		Assert.True(music.isPlaying);
