@@ -25,7 +25,7 @@ public static class ScreenPrinter
 			Camera through = camera ?? Camera.main;
 			if (through == null) continue;
 			Vector3 at = through.WorldToScreenPoint(go.transform.position);
-			if (camera == null && (at.z <= 0f || at.x < 0f || at.y < 0f || at.x > Screen.width || at.y > Screen.height)) continue;
+			if (camera == null && (at.z <= 0f || at.z > through.farClipPlane || at.x < 0f || at.y < 0f || at.x > Screen.width || at.y > Screen.height)) continue;
 			screen.AppendLine(string.Format("{0} at ({1:0}, {2:0}): {3}", go.name, at.x, at.y, shown));
 		}
 		foreach (VectorLine line in VectorLine.lines().Where(l => l.active))
