@@ -15,9 +15,14 @@ public static class Player
 	public static void press(float x, float y, Vector2 moved = default)
 	{
 		Input.SetMouse(true, x, y);
-		Input.SetTouches(new Touch { position = new Vector2(x, y), deltaPosition = moved, deltaTime = FRAME,
-			phase = moved.magnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary });
+		Input.SetTouches(touch(x, y, moved));
 		Host.Frame(FRAME);
+	}
+
+	private static Touch touch(float x, float y, Vector2 moved)
+	{
+		return new Touch { position = new Vector2(x, y), deltaPosition = moved, deltaTime = FRAME,
+			phase = moved.magnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary };
 	}
 
 	public static void release(float x, float y)
@@ -51,6 +56,22 @@ public static class Player
 			press(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps, new Vector2((x2 - x1) / steps, (y2 - y1) / steps));
 		}
 		release(x2, y2);
+	}
+
+	/// <summary>Two fingers on a level line centred on x, y, from pixels apart, spread or drawn
+	/// together to to pixels in 30 frames, then lifted. They are touches only, not the mouse.</summary>
+	public static void pinch(float x, float y, float from, float to)
+	{
+		const int steps = 30;
+		for (int i = 0; i <= steps; i++)
+		{
+			float half = (from + (to - from) * i / steps) / 2f;
+			Vector2 moved = new Vector2(i == 0 ? 0f : (to - from) / steps / 2f, 0f);
+			Input.SetTouches(touch(x - half, y, moved * -1f), touch(x + half, y, moved));
+			Host.Frame(FRAME);
+		}
+		Input.SetTouches();
+		Host.Frame(FRAME);
 	}
 
 	public static void key(KeyCode key)

@@ -13,8 +13,8 @@ public static class ScreenPrinter
 		screen.AppendLine(string.Format("== {0}, {1:0.00} s: {2}", Host.sceneName, Time.time, state()));
 		foreach (Camera camera in Host.live<Camera>().Where(c => c.enabled && !c.orthographic))
 		{
-			screen.AppendLine(string.Format("camera {0}: rotation {1}, field of view {2}{3}", camera.name,
-				camera.transform.eulerAngles, camera.fieldOfView, RenderSettings.fog && camera == Camera.main ? ", under water fog" : ""));
+			screen.AppendLine(string.Format("camera {0} at {1}: rotation {2}, field of view {3}{4}", camera.name,
+				camera.transform.position, camera.transform.eulerAngles, camera.fieldOfView, RenderSettings.fog && camera == Camera.main ? ", under water fog" : ""));
 		}
 		foreach (GameObject go in Host.objects().Where(g => g.activeInHierarchy))
 		{

@@ -5,19 +5,6 @@ public class CameraTests
 {
 	private static Transform find(string name) { return GameObject.Find(name).transform; }
 
-	private static void pinch(Vector2 moveEach, int frames)
-	{
-		for (int i = 0; i < frames; i++)
-		{
-			Vector2 left = new Vector2(500f, 360f) - moveEach * i, right = new Vector2(780f, 360f) + moveEach * i;
-			Input.SetTouches(
-				new Touch { position = left, deltaPosition = moveEach * -1f, deltaTime = Player.FRAME, phase = TouchPhase.Moved },
-				new Touch { position = right, deltaPosition = moveEach, deltaTime = Player.FRAME, phase = TouchPhase.Moved });
-			Host.Frame(Player.FRAME);
-		}
-		Input.SetTouches();
-	}
-
 	[Fact]
 	public void OuterCameraTurnsByDragWithinItsPitchLimits()
 	{
@@ -35,13 +22,18 @@ public class CameraTests
 	}
 
 	[Fact]
-	public void PinchingZoomsTheOuterCameraWithinItsRange()
+	public void PinchingZoomsTheOuterCameraWithinItsRangeButNotInThePeriscopeView()
 	{
 		Play.patrol();
-		pinch(new Vector2(10f, 0f), 60);
+		Player.pinch(640f, 360f, 200f, 600f);
 		Player.wait(1f);
 		Assert.Equal(-1.5f, find("Main Camera Script").localPosition.z, 2);
-		pinch(new Vector2(-2f, 0f), 60);
+		Player.pinch(640f, 360f, 600f, 200f);
+		Player.wait(1f);
+		Assert.Equal(2.5f, find("Main Camera Script").localPosition.z, 2);
+
+		Play.tap("Button Periscope View");
+		Player.pinch(640f, 360f, 200f, 600f);
 		Player.wait(1f);
 		Assert.Equal(2.5f, find("Main Camera Script").localPosition.z, 2);
 	}
