@@ -104,7 +104,7 @@ public class BridgeCamera : MonoBehaviour
 
 	/// <summary>
 	/// Keeps pitch within 0 to 80 degrees or above 280 degrees. A step that would land between 80
-	/// and 280 is replaced by the amount needed to reach 280.
+	/// and 280 is replaced by the amount needed to reach the nearer of the two.
 	/// </summary>
 	private float limitAngle(float pitch = 0f)
 	{
@@ -121,9 +121,9 @@ public class BridgeCamera : MonoBehaviour
 		{
 			return pitch;
 		}
-		if (newAngle < 80f)
+		if (newAngle < 180f)
 		{
-			pitch = 280f - base.transform.eulerAngles.x;
+			pitch = 80f - base.transform.eulerAngles.x;
 		}
 		else if (newAngle < 280f)
 		{

@@ -82,5 +82,8 @@ public class CameraTests
 		Player.wait(0.1f);
 		Assert.Equal(180f, find("Bridge Yaw").localEulerAngles.y, 1);
 		Assert.Equal(0f, find("Bridge Camera").localEulerAngles.x, 1);
+		Player.drag(640f, 630f, 640f, 230f);
+		Player.drag(640f, 500f, 640f, 400f);
+		Assert.Equal(80f, find("Bridge Camera").localEulerAngles.x, 1);
 	}
 }
