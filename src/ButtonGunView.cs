@@ -9,6 +9,7 @@ public class ButtonGunView : MonoBehaviour
 	private Camera _tk2dCamera;
 	private Submarine _submarine;
 	private ViewStateManager _viewStateManager;
+	private DialogManager _dialogManager;
 	private tk2dSprite _sprite;
 
 	private bool _mousePressed;
@@ -19,6 +20,7 @@ public class ButtonGunView : MonoBehaviour
 	{
 		this._submarine = GameObject.Find("us_balao").GetComponent<Submarine>();
 		this._viewStateManager = GameObject.Find("ViewStateManager").GetComponent<ViewStateManager>();
+		this._dialogManager = GameObject.Find("DialogManager").GetComponent<DialogManager>();
 		this._tk2dCamera = GameObject.Find("tk2dCamera").GetComponent<Camera>();
 		this._sprite = base.GetComponent<tk2dSprite>();
 		this._mousePressed = false;
@@ -35,7 +37,10 @@ public class ButtonGunView : MonoBehaviour
 		}
 		this._sprite.SetSprite("button_deckgun");
 
-		// This button does not check for an open dialog, so it still responds while one is shown.
+		if (this._dialogManager.showDialog())
+		{
+			return;
+		}
 		if (!this._mousePressed && Input.GetMouseButton(0))
 		{
 			this._mousePressed = true;
