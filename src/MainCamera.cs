@@ -332,7 +332,7 @@ public class MainCamera : MonoBehaviour {
 		if (newRotation < 0) {
 			return pitch;
 		}
-    	if (newRotation > 80 && newRotation < 280) {
+    	if (newRotation > 80 && newRotation < 180) {
         	pitch = 80.0f - transform.eulerAngles.x;
     	}
 		else if (newRotation < 280) {
