@@ -71,9 +71,12 @@ public class TargetLeadAngle : MonoBehaviour {
 		// Screen positions are divided by the same 720-high scale as the anchor offsets.
 		Vector3 screenPos = Camera.main.WorldToScreenPoint(target.position) / _scale;
 		
-		// A negative z means the target is behind the camera, so the arrow is not moved.
+		// A negative z means the target is behind the camera, so the arrow is hidden.
 		if(screenPos.z < 0)
+		{
+			gameObject.GetComponent<Renderer>().enabled = false;
 			return;
+		}
 
 		// This is the horizontal offset from screen centre in layout pixels. The arrow and the
 		// text follow it.
