@@ -24,9 +24,9 @@ public class TargetInfo : MonoBehaviour {
 		{
 			// Scene distance is converted to yards by the two fixed factors.
 			int dist = (int)(Vector3.Distance(_submarine.transform.position, target.position) * 17.492f * 1.093613f);
-			float knotsToMph = 34.00172f;
+			float unitsPerSecondToKnots = 34.00172f;
 			// Speed uses only the horizontal x and z velocity, so vertical motion is ignored.
-			int vel = (int)(knotsToMph * Mathf.Sqrt(target.GetComponent<Rigidbody>().velocity.x*target.GetComponent<Rigidbody>().velocity.x + 
+			int vel = (int)(unitsPerSecondToKnots * Mathf.Sqrt(target.GetComponent<Rigidbody>().velocity.x*target.GetComponent<Rigidbody>().velocity.x + 
 				                                        target.GetComponent<Rigidbody>().velocity.z*target.GetComponent<Rigidbody>().velocity.z));
 			int dir = (int)target.eulerAngles.y;
 			_text.text = dist.ToString() + "yd, " +
@@ -38,10 +38,10 @@ public class TargetInfo : MonoBehaviour {
 			if(lastTorpFireDist > 0 && _submarine.getLastTorpedo())
 			{
 				float fireTime = _submarine.getLastTorpedoFireTime();
-				float speedYPS = lastTorpFireDist / 23.664423f;
+				float travelTimeSec = lastTorpFireDist / 23.664423f;
 				// Seconds since firing are subtracted, so the value counts down and can go
 				// negative.
-				int estArrivalTimeSec = (int)(speedYPS - (Time.time - fireTime));
+				int estArrivalTimeSec = (int)(travelTimeSec - (Time.time - fireTime));
 				_text.text += "\nTorpedo Time: " + estArrivalTimeSec + "s";
 			}
 		}
