@@ -244,9 +244,9 @@ public class MainCamera : MonoBehaviour {
 		if ((periscopeView == false) && Input.GetMouseButton(0) && Input.touchCount == 1) {
 			// Input is normalised to a 720-pixel-high screen, so the 220 to 640 drag band and the
 			// divide-by-5 sensitivity behave the same at any resolution.
-			float dismensionsCorrection = (Screen.height / 720.0f);
-			float mouseScreenPositionX = (Input.mousePosition.x / dismensionsCorrection);
-			float mouseScreenPositionY = (Input.mousePosition.y / dismensionsCorrection);
+			float dimensionsCorrection = (Screen.height / 720.0f);
+			float mouseScreenPositionX = (Input.mousePosition.x / dimensionsCorrection);
+			float mouseScreenPositionY = (Input.mousePosition.y / dimensionsCorrection);
 			// On the first pressed frame the deltas are zero, so the drag does not jump.
 			if (_mousePressed == false ) {
 				_mousePressed = true;
