@@ -112,9 +112,6 @@ public class Bullet : MonoBehaviour
 		destroyIt( true );
 
 		Ship 	_ship 		= collision.collider.GetComponent<Ship>();
-		GameObject _tempGo 	= collision.gameObject;
-		Rigidbody _rb		= _tempGo.GetComponent<Rigidbody>();
-		Vector3 _tempV 		= collision.contacts[ 0 ].point;
 
 		if(_ship == null)
 		{
@@ -122,6 +119,6 @@ public class Bullet : MonoBehaviour
 		}
 		GameData._instance._bulletsHit++;
 
-		_ship.setBulletHitPosition( _tempV );
+		_ship.setBulletHitPosition( collision.contacts[ 0 ].point );
 	}
 }

@@ -28,7 +28,6 @@ public class ButtonBridgeView : MonoBehaviour
 
 	private void Update()
 	{
-		ViewStateManager.State currentState = this._viewStateManager.getCurrentState();
 		// Shows the disabled sprite and ignores input while the bridge view is unavailable or the
 		// destroyed-sub outer view is shown.
 		if (!this._submarine.isBridgeModePossible() || this._submarine.isDestroyedShowOuterView())
