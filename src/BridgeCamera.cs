@@ -64,7 +64,7 @@ public class BridgeCamera : MonoBehaviour
 
 			// Input is scaled to a 720-pixel-high reference screen, so a 1440-pixel-high display
 			// halves the raw coordinates.
-			float invPixelScreenRatio	= (float)Screen.height / 720f;
+			float invPixelScreenRatio	= Screen.height / 720f;
 			float mouseX				= Input.mousePosition.x / invPixelScreenRatio;
 			float mouseY				= Input.mousePosition.y / invPixelScreenRatio;
 

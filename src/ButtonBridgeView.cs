@@ -53,7 +53,7 @@ public class ButtonBridgeView : MonoBehaviour
 		{
 			Vector3 screenPoint = this._tk2dCamera.WorldToScreenPoint(base.transform.position);
 
-			float invPixelScreenRatio	= (float)Screen.height / 720f;
+			float invPixelScreenRatio	= Screen.height / 720f;
 
 			// Hit area is about 35 by 25 units on each side of the button centre, in 720-high
 			// reference units.
@@ -72,7 +72,7 @@ public class ButtonBridgeView : MonoBehaviour
 			float mouseUpX = Input.mousePosition.x;
 			float mouseUpY = Input.mousePosition.y;
 			Vector3 screenPoint = this._tk2dCamera.WorldToScreenPoint(base.transform.position);
-			float invPixelScreenRatio	= (float)Screen.height / 720f;
+			float invPixelScreenRatio	= Screen.height / 720f;
 			
 			float diffX			= (this._mousePressedX - screenPoint.x) / invPixelScreenRatio	;
 			float diffY			= (this._mousePressedY - screenPoint.y) / invPixelScreenRatio	;

@@ -51,7 +51,7 @@ public class ButtonGunFire : MonoBehaviour
 		{
 			
 			Vector3 screenPoint 		= this._tk2dCamera.WorldToScreenPoint( transform.position );
-			float invPixelScreenRatio	= (float)Screen.height / 720f;
+			float invPixelScreenRatio	= Screen.height / 720f;
 
 			float diffX = (this._mousePressedX - screenPoint.x) / invPixelScreenRatio;
 			float diffY = (this._mousePressedY - screenPoint.y) / invPixelScreenRatio;
@@ -75,7 +75,7 @@ public class ButtonGunFire : MonoBehaviour
 			float MOUSE_POSy			= Input.mousePosition.y;
 
 			Vector3  screenPoint        = this._tk2dCamera.WorldToScreenPoint(base.transform.position);
-			float invPixelScreenRatio	= (float)Screen.height / 720f;
+			float invPixelScreenRatio	= Screen.height / 720f;
 
 			float diffMP_X				= (this._mousePressedX - screenPoint.x) / invPixelScreenRatio	;
 			float diffMP_Y				= (this._mousePressedY - screenPoint.y) / invPixelScreenRatio	;

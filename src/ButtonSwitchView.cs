@@ -50,7 +50,7 @@ public abstract class ButtonSwitchView : MonoBehaviour
 		if (this._mousePressed && Input.GetMouseButton(0))
 		{
 			Vector3 screenPoint 		= this._tk2dCamera.WorldToScreenPoint(base.transform.position);
-			float invPixelScreenRatio	= (float)Screen.height / 720f;
+			float invPixelScreenRatio	= Screen.height / 720f;
 
 			float diffX = (this._mousePressedX - screenPoint.x) / invPixelScreenRatio;
 			float diffY = (this._mousePressedY - screenPoint.y) / invPixelScreenRatio;
@@ -69,7 +69,7 @@ public abstract class ButtonSwitchView : MonoBehaviour
 			float MOUSE_POSx			= Input.mousePosition.x;
 			float MOUSE_POSy			= Input.mousePosition.y;
 			Vector3 screenPoint 		= this._tk2dCamera.WorldToScreenPoint(base.transform.position);
-			float invPixelScreenRatio	= (float)Screen.height / 720f;
+			float invPixelScreenRatio	= Screen.height / 720f;
 
 			float diffMP_X				= (this._mousePressedX - screenPoint.x) / invPixelScreenRatio	;
 			float diffMP_Y				= (this._mousePressedY - screenPoint.y) / invPixelScreenRatio	;
