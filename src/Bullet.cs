@@ -87,7 +87,7 @@ public class Bullet : MonoBehaviour
 
 	private void kill()
 	{
-		Destroy(base.transform.gameObject);
+		Destroy(base.gameObject);
 	}
 	
 	void Update()

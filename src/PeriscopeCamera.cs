@@ -164,7 +164,7 @@ public class PeriscopeCamera : MonoBehaviour
 
                 _submarine.setTarget(targetTransform);
 
-                Vector3 target = targetTransform.transform.position - _submarine.transform.position;
+                Vector3 target = targetTransform.position - _submarine.transform.position;
                 Vector3 forward = _submarine.transform.forward;
                 float a;
 
