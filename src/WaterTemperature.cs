@@ -7,12 +7,12 @@ using UnityEngine;
  *  air and cause the fog.
  *
  */
+/// <summary>
+/// Models water temperature in °F from depth, month and a thermal layer depth that depends on
+/// position.
+/// </summary>
 public class WaterTemperature
 {
-	/// <summary>
-	/// Models water temperature in °F from depth, month and a thermal layer depth that depends on
-	/// position.
-	/// </summary>
 	private Submarine _submarine;
 	private Session _session;
 	private float _thermalLayerStartDepth;
