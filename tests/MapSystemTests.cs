@@ -168,7 +168,7 @@ public class MapSystemTests
 	{
 		Play.patrol();
 		systems._deckGunStatus = Systems.Status.DAMAGED;
-		Play.boat._currentDepth = Play.boat._depthTarget._depth = 60f;
+		Play.boat._currentDepth = Play.boat._depthTarget._depth = DepthTarget.PERISCOPE_DEPTH;
 		Play.tap("Button System View");
 		Player.wait(0.1f);
 		Play.tap("System Gun Text");

@@ -38,7 +38,7 @@ public class PatrolTests
 	public void BridgeAndGunButtonsAreDisabledUnderWaterAndOnceDestroyed()
 	{
 		Play.patrol();
-		Play.boat._depthTarget._depth = Play.boat._currentDepth = 60f;
+		Play.boat._depthTarget._depth = Play.boat._currentDepth = DepthTarget.PERISCOPE_DEPTH;
 		Player.wait(0.1f);
 		Assert.Equal("button_bridge_d", Play.sprite("Button Bridge View"));
 		Assert.Equal("button_deckgun_d", Play.sprite("Button Gun View"));
@@ -155,7 +155,7 @@ public class PatrolTests
 		Assert.True(Play.boat.isUnderWater());
 		Assert.True(Play.boat.transform.position.y < 0f);
 		Player.wait(10f);
-		Assert.Equal(60f, Play.boat.getCurrentDepth());
+		Assert.Equal(DepthTarget.PERISCOPE_DEPTH, Play.boat.getCurrentDepth());
 
 		Play.tap("Button Map View");
 		Assert.False(Play.shows("Button Periscope Depth"));

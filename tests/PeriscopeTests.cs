@@ -119,7 +119,7 @@ public class PeriscopeTests
 		bool seenOn = false, seenOff = false;
 		for (int i = 0; i < 30; i++)
 		{
-			Player.wait(1f / 60f);
+			Player.wait(Player.FRAME);
 			if (Play.shows("Target Lead Angle")) seenOn = true; else seenOff = true;
 		}
 		Assert.True(seenOn && seenOff);
