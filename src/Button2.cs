@@ -87,11 +87,11 @@ public class Button2 : MonoBehaviour {
 			Vector3 pos = _tk2dCamera.WorldToScreenPoint (transform.position);
 			// Offsets are scaled to a 720-pixel-high layout, so the 180 by 35 hit box is the same
 			// on any screen. At 1080 pixels high, h is 1.5 and a press 270 pixels right of centre
-			// gives xx of 180.
+			// gives diffX of 180.
 			float h = ((float)Screen.height) / 720;
-			float xx = (_mousePressedX - pos.x) / h;
-			float yy = (_mousePressedY - pos.y) / h;
-			if (Mathf.Abs (xx) > 180 || Mathf.Abs (yy) > 35) return;
+			float diffX = (_mousePressedX - pos.x) / h;
+			float diffY = (_mousePressedY - pos.y) / h;
+			if (Mathf.Abs (diffX) > 180 || Mathf.Abs (diffY) > 35) return;
 
 			switch (state) {
 
@@ -112,13 +112,13 @@ public class Button2 : MonoBehaviour {
 			float y = Input.mousePosition.y;
 			Vector3 pos = _tk2dCamera.WorldToScreenPoint (transform.position);
 			float h = ((float)Screen.height) / 720;
-			float xx = (_mousePressedX - pos.x) / h;
-			float yy = (_mousePressedY - pos.y) / h;
-			float xxx = (x - pos.x) / h;
-			float yyy = (y - pos.y) / h;
+			float diffX = (_mousePressedX - pos.x) / h;
+			float diffY = (_mousePressedY - pos.y) / h;
+			float diffUpX = (x - pos.x) / h;
+			float diffUpY = (y - pos.y) / h;
 			// A tap counts only if both press and release fall within the box, so dragging off the
 			// button cancels it.
-			if (Mathf.Abs (xxx) > 180 || Mathf.Abs (yyy) > 35 || Mathf.Abs (xx) > 180 || Mathf.Abs (yy) > 35) return;
+			if (Mathf.Abs (diffUpX) > 180 || Mathf.Abs (diffUpY) > 35 || Mathf.Abs (diffX) > 180 || Mathf.Abs (diffY) > 35) return;
 
 			switch (state) {
 

@@ -84,9 +84,9 @@ public class Button3 : MonoBehaviour {
 			// Offsets are scaled to a 720-pixel-high layout; the hit box is 180 by 35 units around
 			// the button centre.
 			float h = ((float)Screen.height) / 720;
-			float xx = (_mousePressedX - pos.x) / h;
-			float yy = (_mousePressedY - pos.y) / h;
-			if (Mathf.Abs (xx) > 180 || Mathf.Abs (yy) > 35) return;
+			float diffX = (_mousePressedX - pos.x) / h;
+			float diffY = (_mousePressedY - pos.y) / h;
+			if (Mathf.Abs (diffX) > 180 || Mathf.Abs (diffY) > 35) return;
 
 			switch (state) {
 
@@ -107,13 +107,13 @@ public class Button3 : MonoBehaviour {
 			float y = Input.mousePosition.y;
 			Vector3 pos = _tk2dCamera.WorldToScreenPoint (transform.position);
 			float h = ((float)Screen.height) / 720;
-			float xx = (_mousePressedX - pos.x) / h;
-			float yy = (_mousePressedY - pos.y) / h;
-			float xxx = (x - pos.x) / h;
-			float yyy = (y - pos.y) / h;
+			float diffX = (_mousePressedX - pos.x) / h;
+			float diffY = (_mousePressedY - pos.y) / h;
+			float diffUpX = (x - pos.x) / h;
+			float diffUpY = (y - pos.y) / h;
 			// Both press and release must be inside the box, so a press that slides off does
 			// nothing.
-			if (Mathf.Abs (xxx) > 180 || Mathf.Abs (yyy) > 35 || Mathf.Abs (xx) > 180 || Mathf.Abs (yy) > 35) return;
+			if (Mathf.Abs (diffUpX) > 180 || Mathf.Abs (diffUpY) > 35 || Mathf.Abs (diffX) > 180 || Mathf.Abs (diffY) > 35) return;
 
 			switch (state) {
 

@@ -83,9 +83,9 @@ public class Button4 : MonoBehaviour {
 			// Screen pixels are divided by height over 720 so the 180 by 35 box matches the layout
 			// at any resolution.
 			float h = ((float)Screen.height) / 720;
-			float xx = (_mousePressedX - pos.x) / h;
-			float yy = (_mousePressedY - pos.y) / h;
-			if (Mathf.Abs (xx) > 180 || Mathf.Abs (yy) > 35) return;
+			float diffX = (_mousePressedX - pos.x) / h;
+			float diffY = (_mousePressedY - pos.y) / h;
+			if (Mathf.Abs (diffX) > 180 || Mathf.Abs (diffY) > 35) return;
 
 			switch (state) {
 
@@ -106,12 +106,12 @@ public class Button4 : MonoBehaviour {
 			float y = Input.mousePosition.y;
 			Vector3 pos = _tk2dCamera.WorldToScreenPoint (transform.position);
 			float h = ((float)Screen.height) / 720;
-			float xx = (_mousePressedX - pos.x) / h;
-			float yy = (_mousePressedY - pos.y) / h;
-			float xxx = (x - pos.x) / h;
-			float yyy = (y - pos.y) / h;
+			float diffX = (_mousePressedX - pos.x) / h;
+			float diffY = (_mousePressedY - pos.y) / h;
+			float diffUpX = (x - pos.x) / h;
+			float diffUpY = (y - pos.y) / h;
 			// Release outside the box, or a press that began outside it, cancels the tap.
-			if (Mathf.Abs (xxx) > 180 || Mathf.Abs (yyy) > 35 || Mathf.Abs (xx) > 180 || Mathf.Abs (yy) > 35) return;
+			if (Mathf.Abs (diffUpX) > 180 || Mathf.Abs (diffUpY) > 35 || Mathf.Abs (diffX) > 180 || Mathf.Abs (diffY) > 35) return;
 
 			switch (state) {
 

@@ -53,10 +53,10 @@ public class DialogInMenuButtonDifficultyEasy : MonoBehaviour {
 		if (_mousePressed && Input.GetMouseButton (0)) {
 			Vector3 pos = _tk2dCamera.WorldToScreenPoint (transform.position);
 			float h = ((float)Screen.height) / 720;
-			float xx = (_mousePressedX - pos.x) / h;
-			float yy = (_mousePressedY - pos.y) / h;
+			float diffX = (_mousePressedX - pos.x) / h;
+			float diffY = (_mousePressedY - pos.y) / h;
 			// Hit box is 35 by 35 units in the 720-high layout, square to fit the radio icon.
-			if (Mathf.Abs (xx) > 35 || Mathf.Abs (yy) > 35) return;
+			if (Mathf.Abs (diffX) > 35 || Mathf.Abs (diffY) > 35) return;
 
 		} else
 		if (_mousePressed && !Input.GetMouseButton (0)) {
@@ -65,11 +65,11 @@ public class DialogInMenuButtonDifficultyEasy : MonoBehaviour {
 			float y = Input.mousePosition.y;
 			Vector3 pos = _tk2dCamera.WorldToScreenPoint (transform.position);
 			float h = ((float)Screen.height) / 720;
-			float xx = (_mousePressedX - pos.x) / h;
-			float yy = (_mousePressedY - pos.y) / h;
-			float xxx = (x - pos.x) / h;
-			float yyy = (y - pos.y) / h;
-			if (Mathf.Abs (xxx) > 35 || Mathf.Abs (yyy) > 35 || Mathf.Abs (xx) > 35 || Mathf.Abs (yy) > 35) return;
+			float diffX = (_mousePressedX - pos.x) / h;
+			float diffY = (_mousePressedY - pos.y) / h;
+			float diffUpX = (x - pos.x) / h;
+			float diffUpY = (y - pos.y) / h;
+			if (Mathf.Abs (diffUpX) > 35 || Mathf.Abs (diffUpY) > 35 || Mathf.Abs (diffX) > 35 || Mathf.Abs (diffY) > 35) return;
 
 			// Saved right away so the choice stays after leaving the menu.
 			Preferences._instance._difficulty = Preferences.Difficulty.EASY;
