@@ -82,10 +82,10 @@ public class SubmarineMenu : MonoBehaviour
 		Vector3 _force = transform.TransformDirection( 50f * Vector3.up * this._bowHeight );
 		this.GetComponent<Rigidbody>().AddForceAtPosition( _force, this._bow.transform.position );
 
-		float _heightOwner = 50.0f * this._ocean.getHeightAt( this.transform.position.x, this.transform.position.z );
+		float _hullForce = 50.0f * this._ocean.getHeightAt( this.transform.position.x, this.transform.position.z );
 		// This force points along the local left axis rather than up, so the wave height under the
 		// hull rolls the boat sideways at the tower.
-		Vector3 _force2 = transform.TransformDirection( Vector3.left * _heightOwner ); 
+		Vector3 _force2 = transform.TransformDirection( Vector3.left * _hullForce ); 
 		this.GetComponent<Rigidbody>().AddForceAtPosition( _force2, this._tower.transform.position );
 
 		this._tailHeight = this._ocean.getHeightAt(this._tail.transform.position.x, this._tail.transform.position.z);
