@@ -77,21 +77,21 @@ public class SubmarineMenu : MonoBehaviour
 	{
 		// Force scales with wave height at the bow: a height of 0.2 gives an upward push of 10,
 		// and a negative height pulls the bow down.
-		this._bowHeight = this._ocean.getHeightAt(this._bow.transform.position.x, this._bow.transform.position.z);
+		this._bowHeight = this._ocean.getHeightAt(this._bow.position.x, this._bow.position.z);
 
 		Vector3 _force = transform.TransformDirection( 50f * Vector3.up * this._bowHeight );
-		this.GetComponent<Rigidbody>().AddForceAtPosition( _force, this._bow.transform.position );
+		this.GetComponent<Rigidbody>().AddForceAtPosition( _force, this._bow.position );
 
 		float _hullForce = 50.0f * this._ocean.getHeightAt( this.transform.position.x, this.transform.position.z );
 		// This force points along the local left axis rather than up, so the wave height under the
 		// hull rolls the boat sideways at the tower.
 		Vector3 _force2 = transform.TransformDirection( Vector3.left * _hullForce ); 
-		this.GetComponent<Rigidbody>().AddForceAtPosition( _force2, this._tower.transform.position );
+		this.GetComponent<Rigidbody>().AddForceAtPosition( _force2, this._tower.position );
 
-		this._tailHeight = this._ocean.getHeightAt(this._tail.transform.position.x, this._tail.transform.position.z);
+		this._tailHeight = this._ocean.getHeightAt(this._tail.position.x, this._tail.position.z);
 
 		Vector3 _force3 = transform.TransformDirection( 50f * Vector3.up * this._tailHeight );
-		this.GetComponent<Rigidbody>().AddForceAtPosition( _force3, this._tail.transform.position );
+		this.GetComponent<Rigidbody>().AddForceAtPosition( _force3, this._tail.position );
 	}
 
 	private void updateParticles()
