@@ -155,7 +155,7 @@ public class PatrolTests
 		Assert.True(Play.boat.isUnderWater());
 		Assert.True(Play.boat.transform.position.y < 0f);
 		Player.wait(10f);
-		Assert.Equal(DepthTarget.PERISCOPE_DEPTH, Play.boat.getCurrentDepth());
+		Assert.Equal(60f, Play.boat.getCurrentDepth());
 
 		Play.tap("Button Map View");
 		Assert.False(Play.shows("Button Periscope Depth"));
